@@ -1,0 +1,6 @@
+public enum Direction {
+   North,
+   East,
+   South,
+   West
+}

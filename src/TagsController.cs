@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TagsController : MonoBehaviour {
+
+   public Tags tags = new Tags ();
+}
