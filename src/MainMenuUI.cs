@@ -71,7 +71,7 @@ public class MainMenuUI : MonoBehaviour {
         ScenesController.GoTo(ScenesController.Destination.Settings);
     }
 
-    public void OnClickedExit() { }
+    public void OnClickedExit() { ScenesController.ExitGame(); }
 
     public void OnClickedLevelSelect() {
 
