@@ -35,6 +35,7 @@ public class EventsManager : MonoBehaviour {
       OnSkinChanged = new UnityEvent ();
       OnRightSwipe = new UnityEvent ();
       OnLeftSwipe = new UnityEvent ();
+      OnLevelWon = new UnityEvent ();
    }
 
    public static void Subscribe (UnityEvent uEvent, UnityAction function) {

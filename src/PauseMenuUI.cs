@@ -39,6 +39,7 @@ public class PauseMenuUI : MonoBehaviour
     private void Start()
     {
         audioManager = AudioManager.instance;
+        EventsManager.Subscribe(EventsManager.OnLevelRestart, OnLevelRestart);
     }
 
     private void Show()

@@ -59,6 +59,7 @@ public class Tutorial : MonoBehaviour
         
         PlayerMove.AddListener(PlayerMoved);
         PlayerLongMove.AddListener(PlayerLongMoved);
+        PlayerWin.AddListener(PlayerWon);
     }
 
    
