@@ -374,10 +374,6 @@ namespace UnityEngine {
         public static Vector3 Lerp (Vector3 a, Vector3 b, float t) {
             return a + (b - a) * Mathf.Clamp01 (t);
         }
-
-        public override string ToString () {
-            return "(" + x + ", " + y + ", " + z + ")";
-        }
     }
 
     public static class Mathf {
