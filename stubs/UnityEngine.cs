@@ -215,13 +215,13 @@ namespace UnityEngine {
                     Send (behaviour, "OnLevelWasLoaded", scene);
             }
             foreach (MonoBehaviour behaviour in Live ()) {
-                if (!behaviour.started && behaviour && behaviour.gameObject.activeSelf) {
+                if (!behaviour.started && IsLive (behaviour)) {
                     behaviour.started = true;
                     Send (behaviour, "Start");
                 }
             }
             foreach (MonoBehaviour behaviour in Live ())
-                if (behaviour.started && behaviour && behaviour.gameObject.activeSelf && behaviour.enabled)
+                if (behaviour.started && IsLive (behaviour))
                     Send (behaviour, "Update");
             foreach (Routine routine in routines.ToArray ())
                 if (!routine.done && routine.frame < frameCount && time >= routine.until)
@@ -251,7 +251,13 @@ namespace UnityEngine {
         }
 
         internal static List<MonoBehaviour> Live () {
-            return objects.Where (o => o.activeSelf).SelectMany (o => o.components).OfType<MonoBehaviour> ().Where (b => b.enabled).ToList ();
+            return objects.SelectMany (o => o.components).OfType<MonoBehaviour> ().Where (IsLive).ToList ();
+        }
+
+        // Not destroyed, enabled, on an active object; checked again before each call, since an
+        // earlier call in the same phase may have changed it.
+        static bool IsLive (MonoBehaviour behaviour) {
+            return behaviour && behaviour.enabled && behaviour.gameObject.activeSelf;
         }
 
         internal static void Wake (MonoBehaviour behaviour) {
