@@ -96,6 +96,11 @@ public class AudioManager : MonoBehaviour {
          return sound.name == clipName;
       });
 
+      if (s == null) {
+         Logger.LogError ("Sound of name '" + clipName + "' not found");
+         return;
+      }
+
       // Pitch moves up to varyRange either way, e.g. pitch 1 and range 0.1 gives 0.9 to 1.1.
       s.source.pitch = s.pitch + UnityEngine.Random.Range (-varyRange, varyRange);
       s.source.Play ();

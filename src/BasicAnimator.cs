@@ -44,6 +44,8 @@ public class BasicAnimator : MonoBehaviour {
 			tf.localScale = Vector3.Lerp (originalSize, size, t / time);
 			yield return null;
 		}
+		// Sets the size once more so a time of zero still resizes.
+		tf.localScale = size;
         yield return null;
 	}
     public void TurnOnMotorRotate(float speed)

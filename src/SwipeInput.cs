@@ -18,6 +18,7 @@ public class SwipeInput : MonoBehaviour {
    float dragTime;
 
    bool reportToTutorial;
+   bool isTouching;
 
    private void Awake () {
       DontDestroyOnLoad (gameObject);
@@ -46,16 +47,17 @@ public class SwipeInput : MonoBehaviour {
          }
       }
 
-      // Two or more touches are ignored and leave the axes at their last values.
-      if (Input.touchCount == 1) { // user is touching the screen with a single touch
-         Touch touch = Input.GetTouch (0); // get the touch
+      // Only the first touch is read, and it swipes only from its own Began; other fingers are ignored.
+      if (Input.touchCount > 0) { // user is touching the screen
+         Touch touch = Input.GetTouch (0); // get the first touch
          if (touch.phase == TouchPhase.Began) //check for the first touch
          {
             // Both points start at the press so the first Moved frame measures from there.
             fp = touch.position;
             lp = touch.position;
+            isTouching = true;
 
-         } else if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) // update the last position based on where they moved
+         } else if (isTouching && (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)) // update the last position based on where they moved
          {
 
             lp = touch.position;
@@ -94,7 +96,7 @@ public class SwipeInput : MonoBehaviour {
                Logger.Log ("Tap");
             }
 
-         } else if (touch.phase == TouchPhase.Ended) {
+         } else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
             CleanAllAxis ();
 
             if (dragTime > 0.5 && Tutorial.instance && reportToTutorial)
@@ -106,6 +108,7 @@ public class SwipeInput : MonoBehaviour {
             dragTime = 0f;
 
             isDragging = false;
+            isTouching = false;
             Logger.Log ("Cleaned All Axis");
 
          }

@@ -150,6 +150,18 @@ public class LevelTests : GameTest {
       Assert.Equal (1, CrossPlatformInputManager.GetAxis ("Vertical"));
       Touch (TouchPhase.Ended, 500, 550);
       Assert.Equal ((0, 0), (CrossPlatformInputManager.GetAxis ("Horizontal"), CrossPlatformInputManager.GetAxis ("Vertical")));
+
+      Touch (TouchPhase.Began, 500, 500);
+      Touch (TouchPhase.Moved, 600, 500);
+      Touch (TouchPhase.Canceled, 600, 500);
+      Assert.Equal (0, CrossPlatformInputManager.GetAxis ("Horizontal"));
+
+      Touch (TouchPhase.Began, 500, 500);
+      Touch (TouchPhase.Moved, 600, 500);
+      Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2 (600, 500) }, new Touch { phase = TouchPhase.Stationary, position = new Vector2 (100, 900) } };
+      Scenes.Play (1);
+      Touch (TouchPhase.Stationary, 100, 900);
+      Assert.Equal ((0, 0), (CrossPlatformInputManager.GetAxis ("Horizontal"), CrossPlatformInputManager.GetAxis ("Vertical")));
    }
 
    [Fact]

@@ -54,6 +54,9 @@ public class PartsTests : GameTest {
       AssertNear (new Vector3 (2, 2, 1), box.transform.localScale);
       Scenes.Play (20);
       AssertNear (new Vector3 (3, 3, 1), box.transform.localScale);
+      animator.ResizeOverTime (new Vector3 (2, 2, 1), 0);
+      Scenes.Play (2);
+      AssertNear (new Vector3 (2, 2, 1), box.transform.localScale);
 
       animator.MoveToVector (new Vector3 (0, 5, 0), .5f, true);
       Scenes.Play (40);
