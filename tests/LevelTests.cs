@@ -6,8 +6,8 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 
 /// <summary>
-/// Jobs 11 to 15 and the rules they rest on, on level scenes built as the example builds them: a
-/// closed gate worked by a lever, a player, two deliveries to win in at least ten steps.
+/// Levels and the rules they rest on, on level scenes built as the example builds them: a closed
+/// gate worked by a lever, a player, two deliveries to win in at least ten steps.
 /// </summary>
 public class LevelTests : GameTest {
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 10: from the splash through the menus, on scenes built as the example builds them.
+/// From the splash through the menus, on scenes built as the example builds them.
 /// </summary>
 public class MenuTests : GameTest {
 

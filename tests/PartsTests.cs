@@ -5,7 +5,7 @@ using UnityEngine.Events;
 using Xunit;
 
 /// <summary>
-/// Jobs 16 to 21: the parts that levels are made of, run through the stand-in's frames.
+/// The parts that levels are made of, run through the stand-in's frames.
 /// </summary>
 public class PartsTests : GameTest {
 
