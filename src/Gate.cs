@@ -21,8 +21,8 @@ public class Gate : MonoBehaviour {
     SpriteRenderer spriteRenderer;
     [SerializeField]
     BoxCollider2D collision;
-    [SpaceAttribute]
-    [HeaderAttribute("Componenets")]
+    [Space]
+    [Header("Componenets")]
     public List <Lever> levers = new List<Lever>();
     [SerializeField]
     BasicAnimator basicAnimator;
