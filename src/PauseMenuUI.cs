@@ -97,9 +97,8 @@ public class PauseMenuUI : MonoBehaviour
     public void OnClickedNextLevel()
     {
         PlayClickSound();
-        // Level 40 is treated as the last level. This limit must match the "Credits" label check
-        // in ShowWinMenu.
-        if(ScenesController.GetCurrentLevel() < 40)
+        // Level 40 is the last level, the one whose button ShowWinMenu labels "Credits".
+        if(ScenesController.GetCurrentLevel() < ScenesController.NUMBER_OF_LEVELS)
         {
             ScenesController.GoTo(ScenesController.Destination.NextLevel);
         }
@@ -151,7 +150,7 @@ public class PauseMenuUI : MonoBehaviour
         audioManager.Play("Level End");
         
         levelWonText.text = (LevelNumberText.GetComponent<Text>().text + " Completed!");
-        if (ScenesController.GetCurrentLevel() == 40)
+        if (ScenesController.GetCurrentLevel() == ScenesController.NUMBER_OF_LEVELS)
         {
             nextButtonText.text = "Credits";
 

@@ -10,8 +10,8 @@ public class SaveLoadManager : MonoBehaviour {
    public bool resetUnlockedLevels;
    public bool resetEverything;
 
-   public static int[] levelRatings = new int[40];
-   public static bool[] levelsCompleted = new bool[40];
+   public static int[] levelRatings = new int[ScenesController.NUMBER_OF_LEVELS];
+   public static bool[] levelsCompleted = new bool[ScenesController.NUMBER_OF_LEVELS];
 
    public static SaveLoadManager instance;
 
@@ -44,8 +44,8 @@ public class SaveLoadManager : MonoBehaviour {
    // Use this for initialization
    void Start () {
       // Missing keys give fresh 40-entry arrays of zeros and falses.
-      levelRatings = SaveGame.Exists("levelRatings") ? SaveGame.Load<int[]> ("levelRatings") : new int[40];
-      levelsCompleted = SaveGame.Exists("levelsCompleted") ? SaveGame.Load<bool[]> ("levelsCompleted") : new bool[40];
+      levelRatings = SaveGame.Exists("levelRatings") ? SaveGame.Load<int[]> ("levelRatings") : new int[ScenesController.NUMBER_OF_LEVELS];
+      levelsCompleted = SaveGame.Exists("levelsCompleted") ? SaveGame.Load<bool[]> ("levelsCompleted") : new bool[ScenesController.NUMBER_OF_LEVELS];
 
       // Every level below the highest unlocked counts as completed, e.g. unlockedLevels 5 marks
       // levels 1 to 4 (indices 0 to 3).
@@ -90,7 +90,7 @@ public class SaveLoadManager : MonoBehaviour {
          Logger.Log ("unlocked Levels : " + unlockedLevels);
       }
 
-      if (ScenesController.GetCurrentLevel () > 0 && ScenesController.GetCurrentLevel () <= 40)
+      if (ScenesController.GetCurrentLevel () > 0 && ScenesController.GetCurrentLevel () <= ScenesController.NUMBER_OF_LEVELS)
          lastPlayedLevel = ScenesController.GetCurrentLevel ();
 
       Save ();
@@ -105,7 +105,7 @@ public class SaveLoadManager : MonoBehaviour {
       }
 
       // On level 40 lastPlayedLevel stays at 40.
-      if (ScenesController.GetCurrentLevel () < 40)
+      if (ScenesController.GetCurrentLevel () < ScenesController.NUMBER_OF_LEVELS)
          lastPlayedLevel = ScenesController.GetCurrentLevel () + 1;
 
       Save ();
