@@ -120,8 +120,7 @@ public class MainMenuUI : MonoBehaviour {
       // A report needs at least 7 characters, and at most 10 are sent per menu instance, since
       // reportsSubmitted starts again at 0 each time the scene loads.
       if (bugReportText.text.Length > 6 && reportsSubmitted < 10) {
-         string eventName = "Bug Report";
-         Analytics.CustomEvent(eventName, new Dictionary<string, object>()
+         Analytics.CustomEvent("Bug Report", new Dictionary<string, object>()
          {
 
             {"OS", Application.platform},

@@ -78,13 +78,11 @@ public static class MathHelper {
    /// </summary>
    public static Vector3 RoundVector (Vector3 values, float nearestMultiple) 
    {
-      values = new Vector3 (Mathf.Round (values.x / nearestMultiple) * nearestMultiple, Mathf.Round (values.y / nearestMultiple) * nearestMultiple, Mathf.Round (values.z / nearestMultiple) * nearestMultiple);
-      return (values);
+      return new Vector3 (Mathf.Round (values.x / nearestMultiple) * nearestMultiple, Mathf.Round (values.y / nearestMultiple) * nearestMultiple, Mathf.Round (values.z / nearestMultiple) * nearestMultiple);
    }
 
    public static Vector3 RoundVector (Vector3 values, Vector3 nearestMultiple) {
-      values = new Vector3 (Mathf.Round (values.x / nearestMultiple.x) * nearestMultiple.x, Mathf.Round (values.y / nearestMultiple.y) * nearestMultiple.y, Mathf.Round (values.z / nearestMultiple.z) * nearestMultiple.z);
-      return (values);
+      return new Vector3 (Mathf.Round (values.x / nearestMultiple.x) * nearestMultiple.x, Mathf.Round (values.y / nearestMultiple.y) * nearestMultiple.y, Mathf.Round (values.z / nearestMultiple.z) * nearestMultiple.z);
    }
 
 
@@ -93,13 +91,11 @@ public static class MathHelper {
    /// </summary>
    public static Vector3 RoundVector (Vector2 values, float nearestMultiple) 
    {
-      values = new Vector2 (Mathf.Round (values.x / nearestMultiple) * nearestMultiple, Mathf.Round (values.y / nearestMultiple) * nearestMultiple);
-      return (values);
+      return new Vector2 (Mathf.Round (values.x / nearestMultiple) * nearestMultiple, Mathf.Round (values.y / nearestMultiple) * nearestMultiple);
    }
 
    public static Vector2 RoundVector (Vector2 values, Vector2 nearestMultiple) {
-      values = new Vector2 (Mathf.Round (values.x / nearestMultiple.x) * nearestMultiple.x, Mathf.Round (values.y / nearestMultiple.y) * nearestMultiple.y);
-      return (values);
+      return new Vector2 (Mathf.Round (values.x / nearestMultiple.x) * nearestMultiple.x, Mathf.Round (values.y / nearestMultiple.y) * nearestMultiple.y);
    }
 
 }
