@@ -143,7 +143,7 @@ public class PauseMenuUI : MonoBehaviour
         // Starting from zero scale before activation lets the pop-in grow from nothing, with no
         // full-size frame shown first.
         LevelCleared.transform.localScale = Vector3.zero;
-        LevelCleared.gameObject.SetActive(true);
+        LevelCleared.SetActive(true);
         LevelCleared.GetComponent<BasicAnimator>().ResizeOverTime(Vector3.one, .2f);
         
         
@@ -197,7 +197,7 @@ public class PauseMenuUI : MonoBehaviour
     /// </summary>
     public void OnLevelRestart()
     {
-        LevelCleared.gameObject.SetActive(false);
+        LevelCleared.SetActive(false);
        star3.SetActive(false);
        star2.SetActive(false);
        star1.SetActive(false);

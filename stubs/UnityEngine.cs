@@ -55,7 +55,6 @@ namespace UnityEngine {
 
         public Transform transform { get; }
         public bool activeSelf { get; private set; } = true;
-        public GameObject gameObject => this;
 
         public GameObject (string name) {
             this.name = name;
