@@ -57,10 +57,9 @@ public class BasicAnimator : MonoBehaviour {
     {
         motorRotate = false;
     }
-    public void MoveToVector(Vector3 increment, float timeToDestination, bool inLocalCoords)
+    public void MoveToVector(Vector3 destination, float timeToDestination, bool inLocalCoords)
     {
-         // The increment is passed on as an absolute target, not an offset.
-         StartCoroutine(MoveToVectorCoroutine(increment, timeToDestination, inLocalCoords)); 
+         StartCoroutine(MoveToVectorCoroutine(destination, timeToDestination, inLocalCoords)); 
     }
     IEnumerator MoveToVectorCoroutine(Vector3 destination, float time, bool inLocalCoords)
     {
